@@ -1,0 +1,28 @@
+namespace ixmeren.utils.document.compare
+{
+    /// <summary>
+    /// 表示文字列の差分状態を表します。
+    /// </summary>
+    public enum CompareResultStatus
+    {
+        /// <summary>
+        /// 変更なし
+        /// </summary>
+        NoChange,
+
+        /// <summary>
+        /// 変更
+        /// </summary>
+        Change,
+
+        /// <summary>
+        /// 追加
+        /// </summary>
+        Add,
+
+        /// <summary>
+        /// 削除
+        /// </summary>
+        Remove
+    }
+}
