@@ -14,7 +14,6 @@ using ixmeren.controls.helpview;
 
 using ixmeren.utils.file;
 using ixmeren.utils.encode;
-using ixmeren.utils.check;
 using ixmeren.utils.csv;
 
 

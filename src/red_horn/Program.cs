@@ -1,0 +1,26 @@
+using System;
+using System.Windows.Forms;
+
+using ixmeren.controls.common;
+
+namespace red_horn
+{
+    /// <summary>
+    /// アプリケーションの開始点
+    /// </summary>
+    static class Program
+    {
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.SetCompatibleTextRenderingDefault(false);
+
+            // A command that fails reaches the user as an error dialog.
+            Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
+            Application.ThreadException += (sender, e) => Dialogs.Error(e.Exception.Message);
+
+            Application.Run(new Form1());
+        }
+    }
+}
