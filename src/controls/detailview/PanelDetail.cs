@@ -16,8 +16,7 @@ namespace ixmeren.controls.detailview
     internal class PanelDetail : Panel
     {
         /// <summary>
-        /// Nothing in this class assigns _view, so SetControlRight returns at its null check unless
-        /// another member sets it.
+        /// The viewer added by AddComponent; null for a control that is no IViewer.
         /// </summary>
         private IViewer _view;
 
@@ -137,6 +136,7 @@ namespace ixmeren.controls.detailview
         internal void AddComponent(Control value, string path)
         {
             this.Controls.Add(value);
+            _view = value as IViewer;
             _label.Text = path;
             this.Controls.Add(_label);
         }

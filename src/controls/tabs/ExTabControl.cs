@@ -710,7 +710,7 @@ namespace ixmeren.controls.tabs
             {
                 //1/2分割
                 int splitWidth = splittype == PanelSplitType.Vertical ?
-                    SplittableWidth(2) : SplittableWidth(2);
+                    SplittableWidth(2) : SplittableHeight(2);
 
 
                 DockStyle commondock = splittype == PanelSplitType.Vertical ?
@@ -719,7 +719,8 @@ namespace ixmeren.controls.tabs
 
 
                 //reviewsAの設定
-                PanelViewer left = new PanelViewer(commondock, splitWidth, 0);
+                // Docking overrides the size across the split, so one value serves both ways.
+                PanelViewer left = new PanelViewer(commondock, splitWidth, splitWidth);
                 //tabにviewを追加する
                 PanelViewer fill = new PanelViewer(DockStyle.Fill);
                 //tabにviewを追加する
@@ -1043,8 +1044,7 @@ namespace ixmeren.controls.tabs
         /// </summary>
         internal void RemoveTabAll()
         {
-            // Removing pages from the collection being iterated changes it during foreach.
-            foreach (ExTabPage tab in base.TabPages)
+            foreach (ExTabPage tab in base.TabPages.Cast<ExTabPage>().ToArray())
             {
                 base.TabPages.Remove(tab);
             }
