@@ -69,6 +69,8 @@ namespace red_horn
             Size = new Size(1000, 700);
 
             Tabs = new ExTabControl(Preference.TypeOfExtension);
+            // Room at the right of each title for its [×] button.
+            Tabs.Padding = new Point(18, 3);
             Tabs.DragEnter += Tabs_DragEnter;
             Tabs.DragDrop += Tabs_DragDrop;
             Tabs.SelectedIndexChanged += (sender, e) => UpdateStatus();

@@ -210,9 +210,8 @@ namespace ixmeren.utils.document.compare
 
                 int t2i = index + maxlen, s2i = s1i + maxlen;
 
-                // The right part is searched only while both ends lie beyond the first index after
-                // the match.
-                if ((tend > t2i) && (send > s2i))
+                // Recurses on the right part only when both sides have something after the match.
+                if ((tend >= t2i) && (send >= s2i))
                 {
                     RecursiveRange(t2i, tend, s2i, send);
                 }
