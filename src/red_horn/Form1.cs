@@ -132,7 +132,6 @@ namespace red_horn
             Controls.Add(_statusbar);
             MainMenuStrip = menu;
 
-            Shown += (sender, e) => OpenStartPaths(Environment.GetCommandLineArgs());
             Activated += Form1_Activated;
             FormClosed += (sender, e) =>
             {

@@ -20,7 +20,10 @@ namespace red_horn
             Application.SetUnhandledExceptionMode(UnhandledExceptionMode.CatchException);
             Application.ThreadException += (sender, e) => Dialogs.Error(e.Exception.Message);
 
-            Application.Run(new Form1());
+            // The paths given on the command line open once the window shows.
+            Form1 form = new Form1();
+            form.Shown += (sender, e) => form.OpenStartPaths(Environment.GetCommandLineArgs());
+            Application.Run(form);
         }
     }
 }

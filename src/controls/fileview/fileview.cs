@@ -577,7 +577,7 @@ namespace ixmeren.controls.fileview
                 {
                     this.DiffInfo.CountNotExists += 1;
                 }
-                else if (fobj.Difference == DifferenceTypes.Null)
+                else if (fobj.Difference == DifferenceTypes.None)
                 {
                     this.DiffInfo.CountNone += 1;
                 }
