@@ -131,6 +131,22 @@ namespace red_horn.Tests
         }
 
         [Fact]
+        public void ScrollingOneViewScrollsItsPartner()
+        {
+            string lines = string.Concat(Enumerable.Range(1, 200).Select(i => "line " + i + "\n"));
+            Form.Tabs.AddPage(new[] { Write("a.txt", lines), Write("b.txt", lines) }, PanelSplitType.Vertical);
+            _left = View<TextViewer>(0);
+            _right = View<TextViewer>(1);
+
+            _left.CurrentCell = _left.Rows[150].Cells[0];
+            Call(_left, "OnScroll", new ScrollEventArgs(ScrollEventType.ThumbPosition, 0, ScrollOrientation.VerticalScroll));
+            Application.DoEvents();
+
+            Assert.NotEqual(0, _left.VerticalScrollingOffset);
+            Assert.Equal(_left.VerticalScrollingOffset, _right.VerticalScrollingOffset);
+        }
+
+        [Fact]
         public void RefreshRereadsTheFiles()
         {
             OpenPair();

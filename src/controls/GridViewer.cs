@@ -216,26 +216,39 @@ namespace ixmeren.controls
         {
             base.OnScroll(e);
 
-            if (Sync == null || ControlRight == false)
+            if (Sync != null && ControlRight)
+            {
+                // Read once the scroll is done: Mono raises Scroll before the grid has moved.
+                BeginInvoke(new MethodInvoker(SyncScroll));
+            }
+        }
+
+        /// <summary>
+        /// Moves Sync's scroll bars to this view's; Sync must not echo it back. The grids hold rows
+        /// of one height, so equal bar values show the same rows.
+        /// </summary>
+        private void SyncScroll()
+        {
+            Sync.ControlRight = false;
+            MoveBar(Sync.VerticalScrollBar, VerticalScrollBar.Value);
+            MoveBar(Sync.HorizontalScrollBar, HorizontalScrollBar.Value);
+            Sync.ControlRight = true;
+        }
+
+        /// <summary>
+        /// Moves the bar and raises its Scroll as a user's move would; the grid follows that event
+        /// (setting FirstDisplayedScrollingRowIndex does not move it under Mono).
+        /// </summary>
+        private static void MoveBar(ScrollBar bar, int value)
+        {
+            value = Math.Min(value, bar.Maximum);
+            if (bar.Value == value)
             {
                 return;
             }
-
-            // Sync must not echo the move back while it follows this view.
-            Sync.ControlRight = false;
-            if (e.ScrollOrientation == ScrollOrientation.VerticalScroll)
-            {
-                int row = FirstDisplayedScrollingRowIndex;
-                if (row >= 0 && row < Sync.RowCount)
-                {
-                    Sync.FirstDisplayedScrollingRowIndex = row;
-                }
-            }
-            else
-            {
-                Sync.HorizontalScrollingOffset = HorizontalScrollingOffset;
-            }
-            Sync.ControlRight = true;
+            bar.Value = value;
+            typeof(ScrollBar).GetMethod("OnScroll", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, value) });
         }
 
         protected override void OnMouseEnter(EventArgs e)
