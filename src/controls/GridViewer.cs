@@ -251,6 +251,15 @@ namespace ixmeren.controls
                 .Invoke(bar, new object[] { new ScrollEventArgs(ScrollEventType.ThumbPosition, value) });
         }
 
+        /// <summary>
+        /// The grid selects its first row when shown; no row starts selected, so its colours show.
+        /// </summary>
+        protected override void OnHandleCreated(EventArgs e)
+        {
+            base.OnHandleCreated(e);
+            ClearSelection();
+        }
+
         protected override void OnMouseEnter(EventArgs e)
         {
             base.OnMouseEnter(e);
