@@ -102,17 +102,21 @@ namespace red_horn
             _menuScreen = AddCommand(view, "全画面表示", Resources.ActualSizeHS, tb.ViewScreen, ToggleFullScreen);
             ToolStripMenuItem split = AddMenu(view.DropDownItems, "2画面表示");
             ToolStripDropDownButton splitButton = AddDropDown("2画面表示", Resources.ArrangeWindowsVS, tb.ViewMode);
-            _menuVertical = AddCommand(split, "垂直", Resources.ArrangeWindowsVS, null, () => SetViewMode(PanelSplitType.Vertical));
-            _menuHorizon = AddCommand(split, "水平", Resources.ArrangeWindowsHS, null, () => SetViewMode(PanelSplitType.Horizon));
-            AddCommand(splitButton, "垂直", Resources.ArrangeWindowsVS, null, () => SetViewMode(PanelSplitType.Vertical));
-            AddCommand(splitButton, "水平", Resources.ArrangeWindowsHS, null, () => SetViewMode(PanelSplitType.Horizon));
             ToolStripMenuItem encode = AddMenu(view.DropDownItems, "エンコード");
             ToolStripDropDownButton encodeButton = AddDropDown("エンコード", Resources.FontDialogHS, tb.ViewEncode);
-            for (EncodingTypes type = EncodingTypes.Auto; type <= EncodingTypes.Utf8; type++)
+            // The menu and the toolbar drop-downs hold the same choices.
+            foreach (ToolStripDropDownItem parent in new ToolStripDropDownItem[] { splitButton, split })
             {
-                EncodingTypes chosen = type;
-                AddCommand(encode, EncodeNames[type - EncodingTypes.Auto], null, null, () => Reencode(chosen));
-                AddCommand(encodeButton, EncodeNames[type - EncodingTypes.Auto], null, null, () => Reencode(chosen));
+                _menuVertical = AddCommand(parent, "垂直", Resources.ArrangeWindowsVS, null, () => SetViewMode(PanelSplitType.Vertical));
+                _menuHorizon = AddCommand(parent, "水平", Resources.ArrangeWindowsHS, null, () => SetViewMode(PanelSplitType.Horizon));
+            }
+            foreach (ToolStripDropDownItem parent in new ToolStripDropDownItem[] { encode, encodeButton })
+            {
+                for (EncodingTypes type = EncodingTypes.Auto; type <= EncodingTypes.Utf8; type++)
+                {
+                    EncodingTypes chosen = type;
+                    AddCommand(parent, EncodeNames[type - EncodingTypes.Auto], null, null, () => Reencode(chosen));
+                }
             }
             AddCommand(view, "再描画", Resources.RepeatHS, tb.Refresh, RefreshPage);
             ToolStripMenuItem autoRefresh = AddCommand(view, "自動リロード", null, null, null);
