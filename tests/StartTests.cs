@@ -19,6 +19,11 @@ namespace red_horn.Tests
             Assert.Equal(1, Form.Tabs.TabCount);
             Assert.Equal(new[] { a, b }, Page.Files);
             Assert.Equal("2", View<TextViewer>(1).Rows[1].Cells[1].Value);
+
+            // 終了 closes the window, which writes the preferences, and reads nothing of it after.
+            Click("終了");
+            Assert.True(Form.IsDisposed);
+            Assert.True(File.Exists(Form1.PreferencePath));
         }
     }
 }

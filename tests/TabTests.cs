@@ -75,14 +75,21 @@ namespace red_horn.Tests
             Call(Form.Tabs, "OnMouseUp", new MouseEventArgs(MouseButtons.Left, 1, rc.Right - rc.Height / 2, rc.Top + rc.Height / 2, 0));
             Assert.Equal(1, Form.Tabs.TabCount);
 
+            // The focus in a view of the closing tab stays out of the way of the removal and of
+            // the paint after it.
             Form.Tabs.NewEmptyPage(true);
+            Form.Tabs.AddPage(new[] { a }, PanelSplitType.Vertical);
+            Assert.True(View<TextViewer>(0).Focus());
             Click("タブを閉じる");
             Assert.Equal(1, Form.Tabs.TabCount);
+            Form.Tabs.Refresh();
+            Assert.Equal("a.txt", Page.Text);
 
-            Form.Tabs.NewEmptyPage(true);
-            Form.Tabs.NewEmptyPage(true);
+            Assert.True(View<TextViewer>(0).Focus());
             Click("すべてのタブを閉じる");
             Assert.Equal(0, Form.Tabs.TabCount);
+            Form.Tabs.Refresh();
+            Assert.Null(Form.Tabs.SelectedTab);
         }
 
         [Fact]

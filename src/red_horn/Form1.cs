@@ -220,9 +220,12 @@ namespace red_horn
                 {
                     _progress.Hide();
                 }
-                Application.DoEvents();
                 _running = false;
-                UpdateStatus();
+                if (!IsDisposed)
+                {
+                    Application.DoEvents();
+                    UpdateStatus();
+                }
             }
         }
 

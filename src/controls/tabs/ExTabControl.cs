@@ -1027,6 +1027,7 @@ namespace ixmeren.controls.tabs
             ExTabPage tab = (ExTabPage)SelectedTab;
             if (tab != null)
             {
+                Focus();
                 base.TabPages.Remove(tab);
 
                 if (TabPages.Count > 0)
@@ -1044,6 +1045,7 @@ namespace ixmeren.controls.tabs
         /// </summary>
         internal void RemoveTabAll()
         {
+            Focus();
             foreach (ExTabPage tab in base.TabPages.Cast<ExTabPage>().ToArray())
             {
                 base.TabPages.Remove(tab);
