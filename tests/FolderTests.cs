@@ -77,6 +77,11 @@ namespace red_horn.Tests
 
             Assert.Equal(new[] { "sub", "same.txt", "only.txt", "changed.txt" }, Names(_left));
             Assert.Equal(new[] { DifferenceTypes.None, DifferenceTypes.None, DifferenceTypes.Remove, DifferenceTypes.Change }, Types(_right));
+
+            // A row removed after the sort takes its own icon with it.
+            _left.Remove(0);
+            Assert.Equal(new[] { 2, 1, 0 }, _left.Items.Cast<ListViewItem>().Select(i => i.ImageIndex));
+            Assert.Equal(3, _left.SmallImageList.Images.Count);
         }
 
         [Fact]

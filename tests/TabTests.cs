@@ -32,6 +32,12 @@ namespace red_horn.Tests
             Form.Tabs.AddPage(new[] { Write("d.csv", "1,2\n") }, PanelSplitType.Vertical);
             Assert.Equal(new[] { c }, ((ExTabPage)Form.Tabs.TabPages[1]).Files);
             Assert.Equal(3, Form.Tabs.TabCount);
+
+            // A file already shown adds nothing, and leaves room for one more only.
+            string d = Page.Files[0], e = Write("e.csv", "1,2\n");
+            Form.Tabs.AddPage(new[] { d }, PanelSplitType.Vertical);
+            Form.Tabs.AddPage(new[] { e, Write("f.csv", "1,2\n") }, PanelSplitType.Vertical);
+            Assert.Equal(new[] { d, e }, Page.Files);
         }
 
         [Fact]

@@ -57,7 +57,7 @@ namespace red_horn.Tests
         [Fact]
         public void BinariesCompareByteByByte()
         {
-            Form.Tabs.AddPage(new[] { Write("a.bin", "ABC"), Write("b.bin", "AXCDE") }, PanelSplitType.Vertical);
+            Form.Tabs.AddPage(new[] { Write("a.pdf", "ABC"), Write("b.pdf", "AXCDE") }, PanelSplitType.Vertical);
             BinaryViewer left = View<BinaryViewer>(0), right = View<BinaryViewer>(1);
 
             Assert.Equal(new[] { "00000000", "41", "42", "43", "", "" }, Values(left)[0].Take(6));

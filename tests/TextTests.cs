@@ -74,6 +74,11 @@ namespace red_horn.Tests
                 Assert.Equal("日本語のテキストです。", Column(View<TextViewer>(0), 1)[0]);
             }
 
+            // UTF-8 whose bytes also pair up as Shift_JIS, and a big-endian UTF-32 mark.
+            Form.Tabs.NewPage(new[] { Write("utf8.txt", "日本\n") }, true, PanelSplitType.Vertical);
+            Assert.Equal("日本", Column(View<TextViewer>(0), 1)[0]);
+            Assert.Equal(12001, ixmeren.utils.encode.EncodeManaged.Check(Write("utf32.txt", text, new UTF32Encoding(true, true))).CodePage);
+
             // EUC-JP ties with Shift_JIS in auto detection; エンコード reopens the tab with it.
             Form.Tabs.NewPage(new[] { Write("euc.txt", text, Encoding.GetEncoding("euc-jp")) }, true, PanelSplitType.Vertical);
             Assert.NotEqual("日本語のテキストです。", Column(View<TextViewer>(0), 1)[0]);

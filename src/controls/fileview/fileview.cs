@@ -193,6 +193,7 @@ namespace ixmeren.controls.fileview
         internal void Clear()
         {
             this.Items.Clear();
+            this.SmallImageList.Images.Clear();
             this.DiffInfo = new DifferenceInfo(0, 0, 0, 0);
         }
 
@@ -337,9 +338,9 @@ namespace ixmeren.controls.fileview
                 DifferencesManager.GetBackColor(DifferenceTypes.Change) 
             };
 
-            // Starts from the lowest selected row, or 0 when nothing is selected. Row 0 is then
-            // excluded by the i != offset test.
-            int offset = 0;
+            // Starts from the lowest selected row, or -1 when nothing is selected, and then
+            // searches downward. The i != offset test skips the starting row itself.
+            int offset = -1;
             foreach(ListViewItem lvi in this.SelectedItems)
             {
                 if(lvi.Index > offset)
@@ -380,7 +381,7 @@ namespace ixmeren.controls.fileview
 
         private void FocusLine(Int32 row, Int32 col, Boolean isSync)
         {
-            if(isSync == false && this.Sync == null)
+            if(this.Sync == null)
             {
                 if(row >= 0 && col >= 0 && this.Items.Count > row)
                 {
@@ -598,17 +599,21 @@ namespace ixmeren.controls.fileview
 
         public void Remove(Int32 index)
         {
+            Int32 image = -1;
             if(this.Items.Count > index)
             {
+                image = this.Items[index].ImageIndex;
                 this.Items.RemoveAt(index);
-                // Removing an image shifts the later images down, so every ImageIndex is
-                // renumbered to match its row.
-                this.SmallImageList.Images.RemoveAt(index);
+                // Removing the row's own image shifts the later images down, so every ImageIndex
+                // above it moves down by one.
+                if(image >= 0)
+                    this.SmallImageList.Images.RemoveAt(image);
             }
 
             for(Int32 i = 0, j = this.Items.Count; i < j; i++)
             {
-                this.Items[i].ImageIndex = i;
+                if(image >= 0 && this.Items[i].ImageIndex > image)
+                    this.Items[i].ImageIndex -= 1;
             }
         }
 
@@ -784,7 +789,7 @@ namespace ixmeren.controls.fileview
 
             if(m.Msg == WM_VSCROLL)
             {
-                int w = (int)m.WParam & 0xFFFF;
+                int w = (int)(long)m.WParam & 0xFFFF;
                 switch(w)
                 {
                     case SB_LINEUP:
@@ -808,8 +813,8 @@ namespace ixmeren.controls.fileview
             else if(m.Msg == WM_MOUSEWHEEL) // マウスホイール
             {
                 // The wheel is turned into one line scroll in the direction given by the sign of
-                // WParam, so the synced scroll path also handles it.
-                SendMessage(this.Handle, WM_VSCROLL, ((int)m.WParam > 0) ? SB_LINEUP : SB_LINEDOWN, IntPtr.Zero);
+                // WParam's low 32 bits, so the synced scroll path also handles it.
+                SendMessage(this.Handle, WM_VSCROLL, ((int)(long)m.WParam > 0) ? SB_LINEUP : SB_LINEDOWN, IntPtr.Zero);
             }
         }
 

@@ -21,11 +21,11 @@ namespace ixmeren.controls.helpview
 
         private static System.Net.HttpStatusCode GetStatusCode(string url)
         {
-            HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
             HttpWebResponse res = null;
 
             try
             {
+                HttpWebRequest req = (HttpWebRequest)WebRequest.Create(url);
                 //タイムアウト値を設定
                 req.Timeout = 15000;
                 res = (HttpWebResponse)req.GetResponse();

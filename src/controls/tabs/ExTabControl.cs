@@ -266,10 +266,10 @@ namespace ixmeren.controls.tabs
 
                     //ファイル群を更新する
                     currentPage.FilesUpdate(paths);
-                }
 
-                //要素数を登録
-                currentPage.ComponentCount = paths.Length;
+                    //要素数を登録
+                    currentPage.ComponentCount = paths.Length;
+                }
 
 
 
@@ -980,12 +980,14 @@ namespace ixmeren.controls.tabs
 
 
 
-                // Only reached without an exception; after one, layout stays suspended.
-                ResumeLayout();
             }
             catch (Exception ex)
             {
                 throw ex;
+            }
+            finally
+            {
+                ResumeLayout();
             }
         }
 

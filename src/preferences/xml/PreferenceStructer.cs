@@ -34,7 +34,7 @@ namespace ixmeren.preferences.xml
 			TypeOfExtension.Binary.AddRange( new string[]
 				{
 					".doc",".docx",".dot",".xls",".xlsx",".ppt",".pptx"
-					,".ps",".jpg",".jpeg",".tif",".tiff",".gif",".png"
+					,".ps",".jpg",".jpeg",".tif",".tiff",".gif",".png",".pdf"
 				}
 			);
 			TypeOfExtension.Text.AddRange( new string[]
@@ -42,7 +42,7 @@ namespace ixmeren.preferences.xml
 					".bat", ".c", ".cc", ".cob", ".cpp", ".css", ".cxx", ".eml", ".dtd"
 					, ".f", ".for", ".ftn", ".rb", ".htm", ".html", ".xhtm", ".xhtml"
 					, ".conf", ".ini", ".java", ".js", ".jsx", ".vb"
-					, ".latex", ".log", ".lsp", ".p", ".pas", ".php", ".pl", ".pdf"
+					, ".latex", ".log", ".lsp", ".p", ".pas", ".php", ".pl"
 					, ".txt", ".xml", ".xsl", ".sgml", ".svg"
 				}
 			);

@@ -100,8 +100,7 @@ namespace ixmeren.utils.encode
             }
             else if (bs.Length >= 4 && bs[0] == 0 && bs[1] == 0 && bs[2] == 254 && bs[3] == 255)
             {
-                // This big-endian UTF-32 mark maps to Encoding.UTF32, which is little-endian.
-                encode = Encoding.UTF32;
+                encode = new UTF32Encoding(true, true);
             }
             else if (bs.Length >= 3 && bs[0] == 239 && bs[1] == 187 && bs[2] == 191)
             {
@@ -149,13 +148,14 @@ namespace ixmeren.utils.encode
             else
             {
                 // Picks the highest score no greater than the byte count. On a tie
-                // OrderByDescending keeps list order, so an all-ASCII file where JIS, Shift_JIS,
-                // EUC and UTF-8 all score the full length resolves to iso-2022-jp.
+                // OrderByDescending keeps list order, so an all-ASCII file where JIS, UTF-8,
+                // Shift_JIS and EUC all score the full length resolves to iso-2022-jp, and UTF-8
+                // whose bytes also pair up as Shift_JIS stays UTF-8.
                 foreach (Codes code in new Codes[] {
                                            new Codes("iso-2022-jp", scoreJIS),
+                                           new Codes("utf-8", scoreUTF8),
                                            new Codes("shift_jis", scoreShiftJIS),
                                            new Codes("EUC-JP", scoreEUC),
-                                           new Codes("utf-8", scoreUTF8),
                                            new Codes("utf-16", scoreUTF16LE),
                                            new Codes("utf-16BE", scoreUTF16BE)
                                        }.Where(n => 0 < n.Value && n.Value <= bytes.Length)

@@ -110,8 +110,12 @@ namespace ixmeren.utils.file
                 // Buffer sized to the whole file at once; a very large file can fail here with
                 // OutOfMemoryException.
                 bytes = new byte[fs.Length];
-                // A single Read call is relied on to fill the whole buffer.
-                fs.Read(bytes, 0, bytes.Length);
+                // Read may return fewer bytes than asked, so it is called until the buffer is full.
+                int read = 0, count;
+                while (read < bytes.Length && (count = fs.Read(bytes, read, bytes.Length - read)) > 0)
+                {
+                    read += count;
+                }
 
                 fs.Close();
             }

@@ -11,7 +11,7 @@ namespace ixmeren.utils.document.compare
         {
             str = str.Replace("\t", "    ");
             Line = str.Replace("\v", "    ");
-            _hash = str.GetHashCode();
+            _hash = Line.GetHashCode();
         }
 
         /// <summary>
