@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using System.Runtime.InteropServices;
-using Microsoft.VisualBasic.Devices;
 
 using ixmeren.api;
 using ixmeren.preferences.xml;
@@ -125,7 +124,7 @@ namespace ixmeren.controls.fileview
 
         public FileViewer(String path) 
         {
-            this._components = new System.ComponentModel.Container(); ;
+            this._components = new System.ComponentModel.Container();
             this.RootPath = path;
 
             this.EncodeType = EncodingTypes.Null;
@@ -174,7 +173,6 @@ namespace ixmeren.controls.fileview
             this.KeyDown += new KeyEventHandler(this.FileListView_KeyDown);
             this.KeyUp += new KeyEventHandler(this.FileListView_KeyUp);
 
-            Mouse m = new Mouse();
             ContextMenu cm = new ContextMenu();
 
             cm.MenuItems.Add(new MenuItem("名前をコピー", ItemNameCopy_Click));
@@ -236,13 +234,11 @@ namespace ixmeren.controls.fileview
             {
                 if(lvi.Selected)
                 {
-                    // The names don't match the columns: subitem 0 is the name and subitem 4 is
-                    // the full path. The menu keys follow the columns, so "Name" copies column 0.
-                    String fullpath = lvi.SubItems[0].Text;
+                    String name = lvi.SubItems[0].Text;
                     String size = lvi.SubItems[1].Text;
                     String type = lvi.SubItems[2].Text;
                     String lastModified = lvi.SubItems[3].Text;
-                    String name = lvi.SubItems[4].Text;
+                    String fullpath = lvi.SubItems[4].Text;
 
                     if(sb.Length > 0) 
                     {
@@ -253,11 +249,11 @@ namespace ixmeren.controls.fileview
 
                     if(item == null)
                     {
-                        sb.AppendFormat("{0}\t{1}\t{2}\t{3}\t{4}", fullpath, size, type, lastModified, name);
+                        sb.AppendFormat("{0}\t{1}\t{2}\t{3}\t{4}", name, size, type, lastModified, fullpath);
                     }
                     else if(item == "Name")
                     {
-                        sb.Append(fullpath);
+                        sb.Append(name);
                     }
                     else if(item == "Size")
                     {
@@ -273,7 +269,7 @@ namespace ixmeren.controls.fileview
                     }
                     else if(item == "Path")
                     {
-                        sb.Append(name);
+                        sb.Append(fullpath);
                     }
                 }
             }
@@ -847,10 +843,10 @@ namespace ixmeren.controls.fileview
 
         public void SetSelectionChangeColor(Control self, Boolean focus)
         {
-            Control recip = self.Parent;
-            if(recip is PanelViewer)
+            Control parent = self.Parent;
+            if(parent is PanelViewer)
             {
-                ((PanelViewer)recip).SetSelectionColor(focus);
+                ((PanelViewer)parent).SetSelectionColor(focus);
             }
         }
     }
