@@ -138,10 +138,10 @@ namespace ixmeren.utils.encode
 
             // The sum only tells whether any scorer accepted the bytes; it is not compared to
             // anything else.
-            int max =
+            int sum =
                 scoreJIS + scoreShiftJIS + scoreEUC + scoreUTF8 + scoreUTF16LE + scoreUTF16BE;
 
-            if (max == 0)
+            if (sum == 0)
             {
                 encode = Encoding.Default;
             }
@@ -188,18 +188,18 @@ namespace ixmeren.utils.encode
                 return bytes.Length;
             }
 
-            int failureCount = 0;
+            int score = 0;
             for (int i = 0, length = bytes.Length; i < length; i++)
             {
                 byte b = bytes[i];
 
                 if (0x00 <= b && b <= 0x1F || b == 0x7F)
                 {
-                    failureCount++;
+                    score++;
                 }
                 else if (0x20 <= b && b <= 0x7E)
                 {
-                    failureCount++;
+                    score++;
                 }
                 else
                 {
@@ -210,14 +210,14 @@ namespace ixmeren.utils.encode
                         byte b1 = bytes[i + 1];
                         if (0x21 <= b && b <= 0x7E && 0x21 <= b1 && b1 <= 0x7E)
                         {
-                            failureCount += 2;
+                            score += 2;
                             i++;
                             continue;
                         }
                     }
                     if (0x21 <= b && b <= 0x5F)
                     {
-                        failureCount++;
+                        score++;
                     }
                     else
                     {
@@ -225,7 +225,7 @@ namespace ixmeren.utils.encode
                     }
                 }
             }
-            return failureCount;
+            return score;
         }
 
         /// <summary>
@@ -295,7 +295,7 @@ namespace ixmeren.utils.encode
         /// </returns>
         private static int ScoreShiftJIS(byte[] bytes)
         {
-            int failureCount = 0;
+            int score = 0;
             for (int i = 0, length = bytes.Length; i < length; i++)
             {
 
@@ -305,11 +305,11 @@ namespace ixmeren.utils.encode
 
                 if (0x00 <= b && b <= 0x1F || b == 0x7F)
                 {
-                    failureCount++;
+                    score++;
                 }
                 else if (0x20 <= b && b <= 0x7E)
                 {
-                    failureCount++;
+                    score++;
                 }
                 else
                 {
@@ -319,25 +319,25 @@ namespace ixmeren.utils.encode
                         // or 0x80 to 0xFC and count 2.
                         if (0x81 <= b && b <= 0x9F && 0x40 <= b1 && b1 <= 0x7E)
                         {
-                            failureCount += 2;
+                            score += 2;
                             i++;
                             continue;
                         }
                         else if (0x81 <= b && b <= 0x9F && 0x80 <= b1 && b1 <= 0xFC)
                         {
-                            failureCount += 2;
+                            score += 2;
                             i++;
                             continue;
                         }
                         else if (0xE0 <= b && b <= 0xFC && 0x40 <= b1 && b1 <= 0x7E)
                         {
-                            failureCount += 2;
+                            score += 2;
                             i++;
                             continue;
                         }
                         else if (0xE0 <= b && b <= 0xFC && 0x80 <= b1 && b1 <= 0xFC)
                         {
-                            failureCount += 2;
+                            score += 2;
                             i++;
                             continue;
                         }
@@ -346,7 +346,7 @@ namespace ixmeren.utils.encode
                     // any other high byte rejects the file.
                     if ((0xA1 <= b && b <= 0xDF))
                     {
-                        failureCount++;
+                        score++;
                     }
                     else
                     {
@@ -354,7 +354,7 @@ namespace ixmeren.utils.encode
                     }
                 }
             }
-            return failureCount;
+            return score;
         }
 
         /// <summary>
@@ -367,7 +367,7 @@ namespace ixmeren.utils.encode
         /// </returns>
         private static int ScoreEUC(byte[] bytes)
         {
-            int failureCount = 0;
+            int score = 0;
             for (int i = 0, length = bytes.Length; i < length; i++)
             {
                 byte b = bytes[i];
@@ -376,27 +376,27 @@ namespace ixmeren.utils.encode
 
                 if (0x00 <= b && b <= 0x1F || b == 0x7F)
                 {
-                    failureCount++;
+                    score++;
                 }
                 else if (0x20 <= b && b <= 0x7E)
                 {
-                    failureCount++;
+                    score++;
                 }
                 else if (i + 2 < length && b == 0x8F && 0xA1 <= b1 && b1 <= 0xFE && 0xA1 <= b2 && b2 <= 0xFE)
                 {
-                    failureCount += 3;
+                    score += 3;
                     i += 2;
                 }
                 else
                 {
                     if (i + 1 < length && 0xA1 <= b && b <= 0xFE && 0xA1 <= b1 && b1 <= 0xFE)
                     {
-                        failureCount += 2;
+                        score += 2;
                         i++;
                     }
                     else if (i + 1 < length && b == 0x8E && 0xA1 <= b1 && b1 <= 0xDF)
                     {
-                        failureCount += 2;
+                        score += 2;
                         i++;
                     }
                     else
@@ -405,7 +405,7 @@ namespace ixmeren.utils.encode
                     }
                 }
             }
-            return failureCount;
+            return score;
         }
 
         /// <summary>
@@ -418,7 +418,7 @@ namespace ixmeren.utils.encode
         /// </returns>
         private static int ScoreUTF8(byte[] bytes)
         {
-            int failureCount = 0;
+            int score = 0;
             for (int i = 0, length = bytes.Length; i < length; i++)
             {
                 byte b = bytes[i];
@@ -430,11 +430,11 @@ namespace ixmeren.utils.encode
 
                 if (0x00 <= b && b <= 0x1F || b == 0x7F)
                 {
-                    failureCount++;
+                    score++;
                 }
                 else if (0x20 <= b && b <= 0x7E)
                 {
-                    failureCount++;
+                    score++;
                 }
                 else if (i + 5 < length &&
                     0xFC <= b && b <= 0xFD &&
@@ -444,7 +444,7 @@ namespace ixmeren.utils.encode
                     0x80 <= b4 && b4 <= 0xBF &&
                     0x80 <= b5 && b5 <= 0xBF)
                 {
-                    failureCount += 6;
+                    score += 6;
                     i += 5;
                 }
                 else if (i + 4 < length &&
@@ -454,7 +454,7 @@ namespace ixmeren.utils.encode
                     0x80 <= b3 && b3 <= 0xBF &&
                     0x80 <= b4 && b4 <= 0xBF)
                 {
-                    failureCount += 5;
+                    score += 5;
                     i += 4;
                 }
                 else if (i + 3 < length &&
@@ -463,7 +463,7 @@ namespace ixmeren.utils.encode
                     0x80 <= b2 && b2 <= 0xBF &&
                     0x80 <= b3 && b3 <= 0xBF)
                 {
-                    failureCount += 4;
+                    score += 4;
                     i += 3;
                 }
                 else if (i + 2 < length &&
@@ -471,14 +471,14 @@ namespace ixmeren.utils.encode
                     0x80 <= b1 && b1 <= 0xBF &&
                     0x80 <= b2 && b2 <= 0xBF)
                 {
-                    failureCount += 3;
+                    score += 3;
                     i += 2;
                 }
                 else if (i + 1 < length &&
                     0xC2 <= b && b <= 0xDF &&
                     0x80 <= b1 && b1 <= 0xBF)
                 {
-                    failureCount += 2;
+                    score += 2;
                     i++;
                 }
                 else
@@ -486,7 +486,7 @@ namespace ixmeren.utils.encode
                     return 0;
                 }
             }
-            return failureCount;
+            return score;
         }
 
         /// <summary>
@@ -499,7 +499,7 @@ namespace ixmeren.utils.encode
         /// </returns>
         private static int ScoreUTF16LE(byte[] bytes)
         {
-            int failureCount = 0;
+            int score = 0;
             for (int i = 0, length = bytes.Length; i < length; i++)
             {
                 byte b = bytes[i];
@@ -511,7 +511,7 @@ namespace ixmeren.utils.encode
                 if (i + 3 < length && 0x00 <= b && b <= 0xFF && 0xD8 <= b1 && b1 <= 0xDB &&
                     0x00 <= b2 && b2 <= 0xFF && 0xDC <= b3 && b3 <= 0xDF)
                 {
-                    failureCount += 2;
+                    score += 2;
                     i += 3;
                 }
                 else if (i + 1 < length)
@@ -519,24 +519,24 @@ namespace ixmeren.utils.encode
                     // Each range check is separate, so a code unit can match several and add 2
                     // more than once; the score can then exceed the length and be dropped by the
                     // length filter.
-                    if (0x00 <= b && b <= 0x7F && b1 == 0x00) failureCount += 2;
-                    if (0x80 <= b && b <= 0xFF && b1 == 0x00) failureCount += 2;
-                    if (0x00 <= b && b <= 0x7F && b1 == 0x01) failureCount += 2;
-                    if (0x80 <= b && b <= 0xFF && b1 == 0x01) failureCount += 2;
-                    if (0x00 <= b && b <= 0x4F && b1 == 0x02) failureCount += 2;
-                    if (0x00 <= b && b <= 0x6F && b1 == 0x20) failureCount += 2;
-                    if (0x50 <= b && b <= 0x8F && b1 == 0x21) failureCount += 2;
-                    if (0x90 <= b && b <= 0xFF && b1 == 0x21) failureCount += 2;
-                    if (0x00 <= b && b <= 0xFF && b1 == 0x22) failureCount += 2;
-                    if (0x80 <= b && b <= 0xFF && b1 == 0x2E) failureCount += 2;
-                    if (0x00 <= b && b <= 0xFF && b1 == 0x2F) failureCount += 2;
-                    if (0x00 <= b && b <= 0x3F && b1 == 0x30) failureCount += 2;
-                    if (0x40 <= b && b <= 0x9F && b1 == 0x30) failureCount += 2;
-                    if (0xA0 <= b && b <= 0xFF && b1 == 0x30) failureCount += 2;
-                    if (0xF0 <= b && b <= 0xFF && b1 == 0x31) failureCount += 2;
-                    if (0x00 <= b && b <= 0xFF && 0x34 <= b1 && b1 <= 0x4C) failureCount += 2;
-                    if (0x00 <= b && b <= 0xBF && b1 == 0x4D) failureCount += 2;
-                    if (0x00 <= b && b <= 0xFF && 0x4E <= b1 && b1 <= 0x9F) failureCount += 2;
+                    if (0x00 <= b && b <= 0x7F && b1 == 0x00) score += 2;
+                    if (0x80 <= b && b <= 0xFF && b1 == 0x00) score += 2;
+                    if (0x00 <= b && b <= 0x7F && b1 == 0x01) score += 2;
+                    if (0x80 <= b && b <= 0xFF && b1 == 0x01) score += 2;
+                    if (0x00 <= b && b <= 0x4F && b1 == 0x02) score += 2;
+                    if (0x00 <= b && b <= 0x6F && b1 == 0x20) score += 2;
+                    if (0x50 <= b && b <= 0x8F && b1 == 0x21) score += 2;
+                    if (0x90 <= b && b <= 0xFF && b1 == 0x21) score += 2;
+                    if (0x00 <= b && b <= 0xFF && b1 == 0x22) score += 2;
+                    if (0x80 <= b && b <= 0xFF && b1 == 0x2E) score += 2;
+                    if (0x00 <= b && b <= 0xFF && b1 == 0x2F) score += 2;
+                    if (0x00 <= b && b <= 0x3F && b1 == 0x30) score += 2;
+                    if (0x40 <= b && b <= 0x9F && b1 == 0x30) score += 2;
+                    if (0xA0 <= b && b <= 0xFF && b1 == 0x30) score += 2;
+                    if (0xF0 <= b && b <= 0xFF && b1 == 0x31) score += 2;
+                    if (0x00 <= b && b <= 0xFF && 0x34 <= b1 && b1 <= 0x4C) score += 2;
+                    if (0x00 <= b && b <= 0xBF && b1 == 0x4D) score += 2;
+                    if (0x00 <= b && b <= 0xFF && 0x4E <= b1 && b1 <= 0x9F) score += 2;
                     // A lone high surrogate rejects the file.
                     if (0x00 <= b && b <= 0xFF && 0xD8 <= b1 && b1 <= 0xDB) return 0;
                     i++;
@@ -547,7 +547,7 @@ namespace ixmeren.utils.encode
                     return 0;
                 }
             }
-            return failureCount;
+            return score;
         }
 
         /// <summary>
@@ -560,7 +560,7 @@ namespace ixmeren.utils.encode
         /// </returns>
         private static int ScoreUTF16BE(byte[] bytes)
         {
-            int failureCount = 0;
+            int score = 0;
             for (int i = 0, length = bytes.Length; i < length; i++)
             {
                 byte b = bytes[i];
@@ -571,29 +571,29 @@ namespace ixmeren.utils.encode
                 if (i + 3 < length && 0xD8 <= b && b <= 0xDB && 0x00 <= b1 && b1 <= 0xFF &&
                     0xDC <= b2 && b2 <= 0xDF && 0x00 <= b3 && b3 <= 0xFF)
                 {
-                    failureCount += 2;
+                    score += 2;
                     i += 3;
                 }
                 else if (i + 1 < length)
                 {
-                    if (b == 0x00 && 0x00 <= b1 && b1 <= 0x7F) failureCount += 2;
-                    if (b == 0x00 && 0x80 <= b1 && b1 <= 0xFF) failureCount += 2;
-                    if (b == 0x01 && 0x00 <= b1 && b1 <= 0x7F) failureCount += 2;
-                    if (b == 0x01 && 0x80 <= b1 && b1 <= 0xFF) failureCount += 2;
-                    if (b == 0x02 && 0x00 <= b1 && b1 <= 0x4F) failureCount += 2;
-                    if (b == 0x20 && 0x00 <= b1 && b1 <= 0x6F) failureCount += 2;
-                    if (b == 0x21 && 0x50 <= b1 && b1 <= 0x8F) failureCount += 2;
-                    if (b == 0x21 && 0x90 <= b1 && b1 <= 0xFF) failureCount += 2;
-                    if (b == 0x22 && 0x00 <= b1 && b1 <= 0xFF) failureCount += 2;
-                    if (b == 0x2E && 0x80 <= b1 && b1 <= 0xFF) failureCount += 2;
-                    if (b == 0x2F && 0x00 <= b1 && b1 <= 0xFF) failureCount += 2;
-                    if (b == 0x30 && 0x00 <= b1 && b1 <= 0x3F) failureCount += 2;
-                    if (b == 0x30 && 0x40 <= b1 && b1 <= 0x9F) failureCount += 2;
-                    if (b == 0x30 && 0xA0 <= b1 && b1 <= 0xFF) failureCount += 2;
-                    if (b == 0x31 && 0xF0 <= b1 && b1 <= 0xFF) failureCount += 2;
-                    if (0x34 <= b && b <= 0x4C && 0x00 <= b1 && b1 <= 0xFF) failureCount += 2;
-                    if (b == 0x4D && 0x00 <= b1 && b1 <= 0xBF) failureCount += 2;
-                    if (0x4E <= b && b <= 0x9F && 0x00 <= b1 && b1 <= 0xFF) failureCount += 2;
+                    if (b == 0x00 && 0x00 <= b1 && b1 <= 0x7F) score += 2;
+                    if (b == 0x00 && 0x80 <= b1 && b1 <= 0xFF) score += 2;
+                    if (b == 0x01 && 0x00 <= b1 && b1 <= 0x7F) score += 2;
+                    if (b == 0x01 && 0x80 <= b1 && b1 <= 0xFF) score += 2;
+                    if (b == 0x02 && 0x00 <= b1 && b1 <= 0x4F) score += 2;
+                    if (b == 0x20 && 0x00 <= b1 && b1 <= 0x6F) score += 2;
+                    if (b == 0x21 && 0x50 <= b1 && b1 <= 0x8F) score += 2;
+                    if (b == 0x21 && 0x90 <= b1 && b1 <= 0xFF) score += 2;
+                    if (b == 0x22 && 0x00 <= b1 && b1 <= 0xFF) score += 2;
+                    if (b == 0x2E && 0x80 <= b1 && b1 <= 0xFF) score += 2;
+                    if (b == 0x2F && 0x00 <= b1 && b1 <= 0xFF) score += 2;
+                    if (b == 0x30 && 0x00 <= b1 && b1 <= 0x3F) score += 2;
+                    if (b == 0x30 && 0x40 <= b1 && b1 <= 0x9F) score += 2;
+                    if (b == 0x30 && 0xA0 <= b1 && b1 <= 0xFF) score += 2;
+                    if (b == 0x31 && 0xF0 <= b1 && b1 <= 0xFF) score += 2;
+                    if (0x34 <= b && b <= 0x4C && 0x00 <= b1 && b1 <= 0xFF) score += 2;
+                    if (b == 0x4D && 0x00 <= b1 && b1 <= 0xBF) score += 2;
+                    if (0x4E <= b && b <= 0x9F && 0x00 <= b1 && b1 <= 0xFF) score += 2;
                     // A lone high surrogate rejects the file.
                     if (0xD8 <= b && b <= 0xDB && 0x00 <= b1 && b1 <= 0xFF) return 0;
                     i++;
@@ -604,7 +604,7 @@ namespace ixmeren.utils.encode
                     return 0;
                 }
             }
-            return failureCount;
+            return score;
         }
 
         #endregion
