@@ -333,7 +333,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFileNameAscending()
 		{
-			return (IComparer)new FileManager.SortFileNameAscendingHelper();
+			return new FileManager.SortFileNameAscendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -341,7 +341,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFileNameDescending()
 		{
-			return (IComparer)new FileManager.SortFileNameDescendingHelper();
+			return new FileManager.SortFileNameDescendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -349,7 +349,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFileSizeAscending()
 		{
-			return (IComparer)new FileManager.SortFileSizeAscendingHelper();
+			return new FileManager.SortFileSizeAscendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -357,7 +357,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFileSizeDescending()
 		{
-			return (IComparer)new FileManager.SortFileSizeDescendingHelper();
+			return new FileManager.SortFileSizeDescendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -365,7 +365,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFileTypeAscending()
 		{
-			return (IComparer)new FileManager.SortFileTypeAscendingHelper();
+			return new FileManager.SortFileTypeAscendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -373,7 +373,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFileTypeDescending()
 		{
-			return (IComparer)new FileManager.SortFileTypeDescendingHelper();
+			return new FileManager.SortFileTypeDescendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -381,7 +381,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFileDateAscending()
 		{
-			return (IComparer)new FileManager.SortFileDateAscendingHelper();
+			return new FileManager.SortFileDateAscendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -389,7 +389,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFileDateDescending()
 		{
-			return (IComparer)new FileManager.SortFileDateDescendingHelper();
+			return new FileManager.SortFileDateDescendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -397,7 +397,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFilePathAscending()
 		{
-			return (IComparer)new FileManager.SortFilePathAscendingHelper();
+			return new FileManager.SortFilePathAscendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -405,7 +405,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFilePathDescending()
 		{
-			return (IComparer)new FileManager.SortFilePathDescendingHelper();
+			return new FileManager.SortFilePathDescendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -413,7 +413,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFileDiffAscending()
 		{
-			return (IComparer)new FileManager.SortFileDiffAscendingHelper();
+			return new FileManager.SortFileDiffAscendingHelper();
 		}
 
 		//------------------------------------------------------------------
@@ -421,7 +421,7 @@ namespace ixmeren.utils.file
 		//------------------------------------------------------------------
 		public static IComparer SortFileDiffDescending()
 		{
-			return (IComparer)new FileManager.SortFileDiffDescendingHelper();
+			return new FileManager.SortFileDiffDescendingHelper();
 		}
 	}
 }
