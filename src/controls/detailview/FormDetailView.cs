@@ -380,9 +380,9 @@ namespace ixmeren.controls.detailview {
                             // Computes the display width of the removed character so that the
                             // blank on the target side fills the same space.
                             int l = CheckTotalByteCount(sold);
-                            string snew = (padding) ? PaddingSpace(l) : "";
+                            string tnew = (padding) ? PaddingSpace(l) : "";
                             _items[0].Contents.Add(new DocumentManager(sold, DifferenceTypes.Add, ++sc));
-                            _items[1].Contents.Add(new DocumentManager(snew, DifferenceTypes.Remove));
+                            _items[1].Contents.Add(new DocumentManager(tnew, DifferenceTypes.Remove));
                         }
                         break;
                     case CompareResultStatus.NoChange:

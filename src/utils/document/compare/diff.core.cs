@@ -73,11 +73,11 @@ namespace ixmeren.utils.document.compare
             _matches = new ArrayList();
             _statuses = null;
 
-            int o1 = _target.Count(), o2 = _source.Count();
-            if (o1 > 0 && o2 > 0)
+            int limitT = _target.Count(), limitS = _source.Count();
+            if (limitT > 0 && limitS > 0)
             {
-                _statuses = new CompareStateList(o1);
-                RecursiveRange(0, o1 - 1, 0, o2 - 1);
+                _statuses = new CompareStateList(limitT);
+                RecursiveRange(0, limitT - 1, 0, limitS - 1);
             }
         }
 
