@@ -166,10 +166,7 @@ namespace ixmeren.controls.propertyview
 			
 			// The product is rounded to 10 decimals first, so binary noise such as
 			// 14.000000000000002 is not rounded up.
-			if (0 < val)
-				base_val = Math.Round(val * digit_val, 10);
-			else
-				base_val = Math.Round(val * digit_val, 10);
+			base_val = Math.Round(val * digit_val, 10);
 			
 			// Positive values are ceiled and zero or negative values floored, so the magnitude
 			// never shrinks; zero stays zero.
